@@ -36,7 +36,6 @@ namespace example
             return renderInfo;
         }
 
-        // The art file that a texture was loaded from.
         public static string ArtName(Texture texture)
         {
             return Path.GetFileNameWithoutExtension(Directory.GetFiles(Path.GetDirectoryName(MutliPlayerFrameWork.staticpath), "*.png").First(file => File.ReadAllBytes(file).SequenceEqual(texture.content)));
@@ -44,7 +43,7 @@ namespace example
 
         public static void Main(string[] args)
         {
-            Console.WriteLine($"{StartPlugin().Logger.SourceName} started from {MutliPlayerFrameWork.staticpath}");
+            Console.WriteLine($"{StartPlugin()} started from {MutliPlayerFrameWork.staticpath}");
             PlayableCard card = new GameObject("Card").AddComponent<PlayableCard>();
             foreach (string arg in args)
             {

@@ -7,11 +7,8 @@ namespace BepInEx
 {
     public class BepInPlugin : Attribute
     {
-        public string Name;
-
         public BepInPlugin(string GUID, string Name, string Version)
         {
-            this.Name = Name;
         }
     }
 
@@ -23,13 +20,11 @@ namespace BepInEx
     public abstract class BaseUnityPlugin : MonoBehaviour
     {
         public PluginInfo Info;
-        public ManualLogSource Logger;
+        public ManualLogSource Logger = new ManualLogSource();
 
         protected BaseUnityPlugin()
         {
-            BepInPlugin metadata = (BepInPlugin)Attribute.GetCustomAttribute(GetType(), typeof(BepInPlugin));
             Info = new PluginInfo { Location = GetType().Assembly.Location };
-            Logger = new ManualLogSource(metadata.Name);
         }
     }
 }
@@ -38,11 +33,5 @@ namespace BepInEx.Logging
 {
     public class ManualLogSource
     {
-        public string SourceName;
-
-        public ManualLogSource(string sourceName)
-        {
-            SourceName = sourceName;
-        }
     }
 }
