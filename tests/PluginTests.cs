@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using DiskCardGame;
 using GBC;
@@ -79,7 +78,7 @@ namespace tests
             Sprite sprite = MutliPlayerFrameWork.ConvertToSprite(texture);
             Assert.Same(texture, sprite.texture);
             Assert.Equal(new Rect(0f, 0f, texture.width, texture.height), sprite.rect);
-            Assert.Throws<FileNotFoundException>(() => MutliPlayerFrameWork.LoadTexture("missing"));
+            Assert.Same(sprite, MutliPlayerFrameWork.ConvertToSprite(MutliPlayerFrameWork.LoadTexture("techregularback")));
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using GBC;
 using DiskCardGame;
 using HarmonyLib;
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.IO;
@@ -23,6 +24,10 @@ namespace pixelprofiligatecarddesign
 
         public static ManualLogSource Log;
 
+        public static Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D>();
+
+        public static Dictionary<Texture2D, Sprite> sprites = new Dictionary<Texture2D, Sprite>();
+
         private void Awake()
         {
             ScriptDefines.DEBUG_KEYS_ENABLED = true;
@@ -34,17 +39,21 @@ namespace pixelprofiligatecarddesign
 
         public static Texture2D LoadTexture(string texturename)
         {
+            if (textures.ContainsKey(texturename)) return textures[texturename];
             string imgp = staticpath.Replace("pixelprofiligatecarddesign.dll", "") + texturename + ".png";
             byte[] array = File.ReadAllBytes(imgp);
             Texture2D texture2D = new Texture2D(2, 2);
             texture2D.LoadImage(array);
             texture2D.filterMode = FilterMode.Point;
+            textures[texturename] = texture2D;
             return texture2D;
         }
 
         public static Sprite ConvertToSprite(Texture2D tex)
         {
+            if (sprites.ContainsKey(tex)) return sprites[tex];
             Sprite sprite = Sprite.Create(tex, new Rect(0f, 0f, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f), 100f);
+            sprites[tex] = sprite;
             return sprite;
         }
 
