@@ -215,13 +215,6 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager
-    {
-    }
-}
-
 namespace TMPro
 {
     public enum TextAlignmentOptions

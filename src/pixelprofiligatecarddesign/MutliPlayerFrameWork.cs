@@ -6,9 +6,7 @@ using HarmonyLib;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System.IO;
-using System.Security.AccessControl;
 using TMPro;
 
 namespace pixelprofiligatecarddesign
