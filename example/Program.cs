@@ -11,9 +11,9 @@ namespace example
 {
     public class Program
     {
-        public static MutliPlayerFrameWork StartPlugin()
+        public static CardDesignPlugin StartPlugin()
         {
-            return new GameObject("BepInEx_Manager").AddComponent<MutliPlayerFrameWork>();
+            return new GameObject("BepInEx_Manager").AddComponent<CardDesignPlugin>();
         }
 
         public static CardDisplayer3D BuildDisplayer()
@@ -38,12 +38,12 @@ namespace example
 
         public static string ArtName(Texture texture)
         {
-            return Path.GetFileNameWithoutExtension(Directory.GetFiles(Path.GetDirectoryName(MutliPlayerFrameWork.staticpath), "*.png").First(file => File.ReadAllBytes(file).SequenceEqual(texture.content)));
+            return Path.GetFileNameWithoutExtension(Directory.GetFiles(Path.GetDirectoryName(CardDesignPlugin.staticpath), "*.png").First(file => File.ReadAllBytes(file).SequenceEqual(texture.content)));
         }
 
         public static void Main(string[] args)
         {
-            Console.WriteLine($"{StartPlugin()} started from {MutliPlayerFrameWork.staticpath}");
+            Console.WriteLine($"{StartPlugin()} started from {CardDesignPlugin.staticpath}");
             PlayableCard card = new GameObject("Card").AddComponent<PlayableCard>();
             foreach (string arg in args)
             {
@@ -54,7 +54,7 @@ namespace example
                 Console.WriteLine($"{arg}\n  {sprites} cost sprites, back {back}, \"{line.gameObject.GetComponent<TextMeshPro>().text}\", portrait y {displayer.instantiatedPortraitObj.transform.localPosition.y}, cost y {displayer.costRenderer.transform.localPosition.y}");
             }
             card.UpdateInteractableIcons();
-            Texture2D readable = MutliPlayerFrameWork.MakeReadable(MutliPlayerFrameWork.LoadTexture("cost_1blood"));
+            Texture2D readable = CardDesignPlugin.MakeReadable(CardDesignPlugin.LoadTexture("cost_1blood"));
             Console.WriteLine($"UpdateInteractableIcons ran {card.interactableIconUpdates} time(s); MakeReadable gave a new {readable.filterMode} {ArtName(readable)} texture");
         }
     }

@@ -13,7 +13,7 @@ namespace tests
 {
     public class PluginTests
     {
-        static readonly MutliPlayerFrameWork Plugin;
+        static readonly CardDesignPlugin Plugin;
 
         static PluginTests()
         {
@@ -29,8 +29,8 @@ namespace tests
         public void AwakeEnablesDebugKeysRecordsPathAndLoggerAndPatches()
         {
             Assert.True(ScriptDefines.DEBUG_KEYS_ENABLED);
-            Assert.Equal(typeof(MutliPlayerFrameWork).Assembly.Location, MutliPlayerFrameWork.staticpath);
-            Assert.Same(Plugin.Logger, MutliPlayerFrameWork.Log);
+            Assert.Equal(typeof(CardDesignPlugin).Assembly.Location, CardDesignPlugin.staticpath);
+            Assert.Same(Plugin.Logger, CardDesignPlugin.Log);
             Assert.Equal(3, Harmony.GetAllPatchedMethods().Select(Harmony.GetPatchInfo).Sum(patches => patches.Prefixes.Count + patches.Postfixes.Count));
         }
 
@@ -73,19 +73,19 @@ namespace tests
         [Fact]
         public void LoadTextureReadsNamedPngBesideDllAndConvertToSpriteCoversIt()
         {
-            Texture2D texture = MutliPlayerFrameWork.LoadTexture("techregularback");
+            Texture2D texture = CardDesignPlugin.LoadTexture("techregularback");
             Assert.Equal(("techregularback", FilterMode.Point), (Program.ArtName(texture), texture.filterMode));
-            Sprite sprite = MutliPlayerFrameWork.ConvertToSprite(texture);
+            Sprite sprite = CardDesignPlugin.ConvertToSprite(texture);
             Assert.Same(texture, sprite.texture);
             Assert.Equal(new Rect(0f, 0f, texture.width, texture.height), sprite.rect);
-            Assert.Same(sprite, MutliPlayerFrameWork.ConvertToSprite(MutliPlayerFrameWork.LoadTexture("techregularback")));
+            Assert.Same(sprite, CardDesignPlugin.ConvertToSprite(CardDesignPlugin.LoadTexture("techregularback")));
         }
 
         [Fact]
         public void MakeReadableCopiesThroughRenderTextureIntoNewPointFilteredTexture()
         {
             Texture2D source = new Texture2D(3, 4) { content = new byte[] { 1, 2, 3 } };
-            Texture2D readable = MutliPlayerFrameWork.MakeReadable(source);
+            Texture2D readable = CardDesignPlugin.MakeReadable(source);
             Assert.NotSame(source, readable);
             Assert.Equal((3, 4, FilterMode.Point), (readable.width, readable.height, readable.filterMode));
             Assert.Equal(source.content, readable.content);

@@ -12,7 +12,7 @@ using TMPro;
 namespace pixelprofiligatecarddesign
 {
     [BepInPlugin(PluginGuid, PluginName, PluginVersion)]
-    public class MutliPlayerFrameWork : BaseUnityPlugin
+    public class CardDesignPlugin : BaseUnityPlugin
     {
         private const string PluginGuid = "talmerel.pixelprofiligatecarddesign.pixelprofiligatecarddesign";
         private const string PluginName = "pixelprofiligatecarddesign";
@@ -30,7 +30,7 @@ namespace pixelprofiligatecarddesign
         {
             ScriptDefines.DEBUG_KEYS_ENABLED = true;
             staticpath = base.Info.Location;
-            MutliPlayerFrameWork.Log = base.Logger;
+            CardDesignPlugin.Log = base.Logger;
             var harmony = new Harmony(PluginGuid);
             harmony.PatchAll();
         }
