@@ -156,7 +156,7 @@ namespace pixelprofiligatecarddesign
         }
 
         [HarmonyPatch(typeof(Card), "UpdateInteractableIcons")]
-        public class NoInteractablesIDontNeedPlease1
+        public class UpdateInteractableIconsPatch
         {
             public static bool Prefix(ref Card __instance)
             {
@@ -165,7 +165,7 @@ namespace pixelprofiligatecarddesign
         }
 
         [HarmonyPatch(typeof(CardDisplayer3D), "DisplayInfo")]
-        public class TurningOffAndSuch
+        public class DisplayInfoRestylePatch
         {
 
             public static bool Prefix(ref CardDisplayer3D __instance, CardRenderInfo renderInfo, DiskCardGame.PlayableCard playableCard)
@@ -180,7 +180,7 @@ namespace pixelprofiligatecarddesign
 
         }
         [HarmonyPatch(typeof(CardDisplayer3D), "DisplayInfo")]
-        public class s
+        public class DisplayInfoDescriptionPatch
         {
 
             public static void Postfix(ref CardDisplayer3D __instance, CardRenderInfo renderInfo, DiskCardGame.PlayableCard playableCard)
