@@ -50,15 +50,13 @@ namespace pixelprofiligatecarddesign
         public static Sprite ConvertToSprite(Texture2D tex)
         {
             if (sprites.ContainsKey(tex)) return sprites[tex];
-            Sprite sprite = Sprite.Create(tex, new Rect(0f, 0f, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f), 100f);
+            Sprite sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100f);
             sprites[tex] = sprite;
             return sprite;
         }
 
-        public static void ChangeCostTextures(CardDisplayer3D __instance)
+        public static void ChangeCostTextures(CardDisplayer3D cardDisplayer3D)
         {
-            CardDisplayer3D cardDisplayer3D = __instance;
-
             cardDisplayer3D.healthText.fontSizeMin = 1f;
             cardDisplayer3D.healthText.fontSizeMax = 1f;
             cardDisplayer3D.healthText.fontSize = 1f;
@@ -202,8 +200,7 @@ namespace pixelprofiligatecarddesign
                     text.fontSizeMax = 0.1f;
                     text.alignment = TextAlignmentOptions.Left;    
                     text.fontSize = 0.01f;
-                    Color color = new Color(0.49019608f, 0.30588236f, 0.18823530f);
-                    text.color = color;
+                    text.color = new Color(0.49019608f, 0.30588236f, 0.18823530f);
                     if (__instance.info != null) text.text = __instance.info.description.Split('.')[0] + ".";
                   }
                   if (__instance.instantiatedPortraitObj != null)
