@@ -38,12 +38,12 @@ namespace example
 
         public static string ArtName(Texture texture)
         {
-            return Path.GetFileNameWithoutExtension(Directory.GetFiles(Path.GetDirectoryName(CardDesignPlugin.staticpath), "*.png").First(file => File.ReadAllBytes(file).SequenceEqual(texture.content)));
+            return Path.GetFileNameWithoutExtension(Directory.GetFiles(Path.GetDirectoryName(CardDesignPlugin.dllPath), "*.png").First(file => File.ReadAllBytes(file).SequenceEqual(texture.content)));
         }
 
         public static void Main(string[] args)
         {
-            Console.WriteLine($"{StartPlugin()} started from {CardDesignPlugin.staticpath}");
+            Console.WriteLine($"{StartPlugin()} started from {CardDesignPlugin.dllPath}");
             PlayableCard card = new GameObject("Card").AddComponent<PlayableCard>();
             foreach (string arg in args)
             {

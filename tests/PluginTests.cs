@@ -29,7 +29,7 @@ namespace tests
         public void AwakeEnablesDebugKeysRecordsPathAndLoggerAndPatches()
         {
             Assert.True(ScriptDefines.DEBUG_KEYS_ENABLED);
-            Assert.Equal(typeof(CardDesignPlugin).Assembly.Location, CardDesignPlugin.staticpath);
+            Assert.Equal(typeof(CardDesignPlugin).Assembly.Location, CardDesignPlugin.dllPath);
             Assert.Same(Plugin.Logger, CardDesignPlugin.Log);
             Assert.Equal(3, Harmony.GetAllPatchedMethods().Select(Harmony.GetPatchInfo).Sum(patches => patches.Prefixes.Count + patches.Postfixes.Count));
         }

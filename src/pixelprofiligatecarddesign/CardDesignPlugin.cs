@@ -18,7 +18,7 @@ namespace pixelprofiligatecarddesign
         private const string PluginName = "pixelprofiligatecarddesign";
         private const string PluginVersion = "2.0.0";
 
-        public static string staticpath;
+        public static string dllPath;
 
         public static ManualLogSource Log;
 
@@ -29,7 +29,7 @@ namespace pixelprofiligatecarddesign
         private void Awake()
         {
             ScriptDefines.DEBUG_KEYS_ENABLED = true;
-            staticpath = base.Info.Location;
+            dllPath = base.Info.Location;
             CardDesignPlugin.Log = base.Logger;
             var harmony = new Harmony(PluginGuid);
             harmony.PatchAll();
@@ -38,7 +38,7 @@ namespace pixelprofiligatecarddesign
         public static Texture2D LoadTexture(string texturename)
         {
             if (textures.ContainsKey(texturename)) return textures[texturename];
-            string imgp = staticpath.Replace("pixelprofiligatecarddesign.dll", "") + texturename + ".png";
+            string imgp = dllPath.Replace("pixelprofiligatecarddesign.dll", "") + texturename + ".png";
             byte[] array = File.ReadAllBytes(imgp);
             Texture2D texture2D = new Texture2D(2, 2);
             texture2D.LoadImage(array);
